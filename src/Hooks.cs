@@ -372,7 +372,7 @@ static class Hooks
     /// Spawns the explosion visuals, damage, sound, a noise heard 9000 units away and screen shake
     /// at a point 35% of the way back toward the first chunk's previous position.
     /// </summary>
-    internal static void Explode(Vulture self)
+    internal static void Explode(PhysicalObject self)
     {
         Vector2 vector = Vector2.Lerp(self.firstChunk.pos, self.firstChunk.lastPos, 0.35f);
 

@@ -1,0 +1,8 @@
+namespace bombardier;
+
+/// <summary>
+/// The type of the maskGfxx fields of BoomMask and BombadierGraphics; nothing reads them yet.
+/// </summary>
+sealed class BoomMaskGraphics
+{
+}
