@@ -98,6 +98,16 @@ sealed class Bombadier : Vulture
         }
     }
 
+    public override void Die()
+    {
+        // Explodes once, on the death itself.
+        if (!dead)
+        {
+            base.Die();
+            Hooks.Explode(this);
+        }
+    }
+
     public override Color ShortCutColor() => new(0.75f, 0.15f, 0f);
 
     public bool Bommber => this.abstractCreature.creatureTemplate.type == CreatureTemplateType.Bombadier;

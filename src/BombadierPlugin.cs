@@ -15,12 +15,10 @@ sealed class BombadierPlugin : BaseUnityPlugin
     [AllowNull] internal static ManualLogSource logger;
 
     /// <summary>
-    /// SeedBoomFisob is also registered again further down, so it gets registered twice.
+    /// Registers the critob and the two fisobs once each, after the hooks below.
     /// </summary>
     public void OnEnable()
     {
-        Content.Register(new SeedBoomFisob());
-
         BombadierPlugin.logger = this.Logger;
 
         On.RainWorld.OnModsInit += (orig, self) =>

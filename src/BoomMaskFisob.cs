@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using Fisobs.Core;
 using Fisobs.Items;
 using Fisobs.Properties;
@@ -13,6 +15,7 @@ namespace bombardier
         public BoommaskFisob() : base(CreatureTemplateType.BoomMask)
         {
             SandboxPerformanceCost = new SandboxPerformanceCost(0.35f, 0f);
+            RegisterUnlock(SandboxUnlockID.BoomMask);
         }
         public override AbstractPhysicalObject Parse(World world, EntitySaveData saveData, SandboxUnlock unlock)
         {
@@ -22,9 +25,10 @@ namespace bombardier
             {
                 array = new string[5];
             }
-            // Every parsed mask gets colorSeed 1, so all loaded masks share the colours
-            // GenerateColor makes from that seed.
-            var B = new BoomMask.AbstractBoomMask(world, saveData.Pos, saveData.ID, 1, true);
+            // The colour seed is the first field after the position, as AbstractBoomMask.ToString
+            // saves it, so a loaded mask keeps its colours.
+            int colorSeed = int.Parse(saveData.CustomData.Split(new string[] { "<oA>" }, StringSplitOptions.None)[0], CultureInfo.InvariantCulture);
+            var B = new BoomMask.AbstractBoomMask(world, saveData.Pos, saveData.ID, colorSeed, true);
             return B;
         }
         public override ItemProperties Properties(PhysicalObject forObject)

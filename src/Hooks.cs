@@ -18,21 +18,21 @@ static class Hooks
 {
     internal static void Apply()
     {
-        // Captured by the Update lambda, so one countdown is shared by every Bombadier in the
-        // game, not kept per vulture.
-        int timeLeft = 250;//In ticks(40 ticks per sec)
+        // One countdown per vulture, kept beside it and dropped with it.
+        var countdowns = new ConditionalWeakTable<Vulture, StrongBox<int>>();//In ticks(40 ticks per sec)
 
-        // Shared by all scavengers; once it reaches 1200 the mask-based ignore response stops and
-        // the stock relationship applies.
-        int usedToVultureMask = 0;
+        // One count per scavenger AI; once it reaches 1200 the mask-based ignore response stops
+        // and the stock relationship applies.
+        var usedToVultureMasks = new ConditionalWeakTable<ScavengerAI, StrongBox<int>>();
         
         
-        // Runs before the stock update; a SeedBoom is dropped when the shared countdown falls
+        // Runs before the stock update; a SeedBoom is dropped when this vulture's countdown falls
         // below zero, then it resets to 250.
         On.Vulture.Update += (orig, self, eu) =>
         {
             if(self.Template.type == CreatureTemplateType.Bombadier) {
                 if(!self.dead) {
+                    ref int timeLeft = ref countdowns.GetValue(self, _ => new StrongBox<int>(250)).Value;
                     timeLeft--;
                     // A new abstract SeedBoom and ID are made every living tick, but it is only
                     // added to the room when the countdown runs out.
@@ -221,6 +221,7 @@ static class Hooks
         {
             RelationshipTracker.DynamicRelationship dynamicRelationship = dRelation;
             Creature rCreature = dynamicRelationship.trackerRep.representedCreature.realizedCreature;
+            ref int usedToVultureMask = ref usedToVultureMasks.GetValue(self, _ => new StrongBox<int>(0)).Value;
 
             if (dynamicRelationship.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat) 
             {
