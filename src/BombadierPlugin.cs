@@ -15,7 +15,7 @@ sealed class BombadierPlugin : BaseUnityPlugin
     [AllowNull] internal static ManualLogSource logger;
 
     /// <summary>
-    /// Registers the critob and the two fisobs once each, after the hooks below.
+    /// Sets the game hooks below, then registers the critob and the two fisobs once each.
     /// </summary>
     public void OnEnable()
     {
