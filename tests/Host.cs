@@ -78,7 +78,7 @@ sealed class Isolated : AssemblyLoadContext
     protected override Assembly Load(AssemblyName name) =>
         name.Name is "stubs" or "bombardier" ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
 
-    public object Static(string type, string field) => LoadFromAssemblyName(new AssemblyName("stubs")).GetType(type)
-        .GetField(field, BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null);
-    public string[] Names(string type, string field) => ((IEnumerable)Static(type, field)).Cast<object>().Select(o => o.ToString()).ToArray();
+    /// <summary>The names in a static list of this copy of the stand-ins.</summary>
+    public string[] Names(string type, string field) => ((IEnumerable)LoadFromAssemblyName(new AssemblyName("stubs")).GetType(type)
+        .GetField(field, BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null)).Cast<object>().Select(o => o.ToString()).ToArray();
 }
