@@ -179,8 +179,6 @@ namespace Fisobs.Creatures
 
 namespace Fisobs.Items
 {
-    using Fisobs.Core;
-
     public abstract class Fisob : Registered<AbstractPhysicalObject.AbstractObjectType>
     {
         protected Fisob(AbstractPhysicalObject.AbstractObjectType type) : base(type) { }

@@ -208,8 +208,6 @@ public class AbstractRoom
 
 public class AImap
 {
-    readonly Room room;
-    public AImap(Room room) => this.room = room;
     /// <summary>Tiles to the nearest solid tile: only the bottom row is solid.</summary>
     public int getTerrainProximity(IntVector2 pos) => pos.y;
 }
@@ -233,7 +231,7 @@ public class Room
         world = game.world;
         this.width = width;
         this.height = height;
-        aimap = new AImap(this);
+        aimap = new AImap();
         abstractRoom = new AbstractRoom(name, world.abstractRooms.Count) { realizedRoom = this };
         world.abstractRooms.Add(abstractRoom);
     }
