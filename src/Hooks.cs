@@ -215,15 +215,16 @@ static class Hooks
             }
         };
 
-        // Checks a slugcat's grasps: spears, or scavenger bombs with MMF, mark it armed; a
-        // BoomMask raises its value to at least 2, and every item counts through CollectScore.
+        // Checks a realized slugcat's grasps: spears, or scavenger bombs with MMF, mark it armed;
+        // a BoomMask marks a mask at 2, and every item counts through CollectScore.
         On.ScavengerAI.IUseARelationshipTracker_UpdateDynamicRelationship += (orig, self, dRelation) =>
         {
             RelationshipTracker.DynamicRelationship dynamicRelationship = dRelation;
             Creature rCreature = dynamicRelationship.trackerRep.representedCreature.realizedCreature;
             ref int usedToVultureMask = ref usedToVultureMasks.GetValue(self, _ => new StrongBox<int>(0)).Value;
+            int vultureMask = 0;
 
-            if (dynamicRelationship.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat) 
+            if (dynamicRelationship.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat && rCreature != null) 
             {
                 (dRelation.state as ScavengerAI.ScavengerTrackState).armed = false;
                 (dRelation.state as ScavengerAI.ScavengerTrackState).mostValuableItem = 0;
@@ -238,19 +239,19 @@ static class Hooks
                         }
                         else if (dRelation.trackerRep.representedCreature.realizedCreature.grasps[i].grabbed is BoomMask)
                         {
-                            (dRelation.state as ScavengerAI.ScavengerTrackState).mostValuableItem = Math.Max((dRelation.state as ScavengerAI.ScavengerTrackState).mostValuableItem, 2);
+                            vultureMask = Math.Max(vultureMask, 2);
                         }
                         (dRelation.state as ScavengerAI.ScavengerTrackState).mostValuableItem = Math.Max((dRelation.state as ScavengerAI.ScavengerTrackState).mostValuableItem, (self.CollectScore(rCreature.grasps[i].grabbed, false)));
                     }
                 }
 
-                // Returns Ignores at 0.9 for a value of exactly 2, otherwise 0.6, scaled down by
-                // InverseLerp(1200, 600, counter): full below 600 and zero at 1200.
-                if ((dRelation.state as ScavengerAI.ScavengerTrackState).mostValuableItem > 0 && usedToVultureMask < 1200)
+                // With a mask held, returns Ignores at 0.9 for a mask of 2, otherwise 0.6, scaled
+                // down by InverseLerp(1200, 600, counter): full below 600 and zero at 1200.
+                if (vultureMask > 0 && usedToVultureMask < 1200)
                 {
                     ++usedToVultureMask;
                     return new CreatureTemplate.Relationship(
-                                CreatureTemplate.Relationship.Type.Ignores, (!((dRelation.state as ScavengerAI.ScavengerTrackState).mostValuableItem == 2) ? 0.6f : 0.9f) *
+                                CreatureTemplate.Relationship.Type.Ignores, (!(vultureMask == 2) ? 0.6f : 0.9f) *
                                 Mathf.InverseLerp(1200f, 600f, (float)usedToVultureMask)
                             );
                 }
@@ -259,8 +260,8 @@ static class Hooks
             return orig(self, dynamicRelationship);
         };
 
-        // Replaces the stock response to slugcats: a visible BoomMask scares most lizards,
-        // otherwise the lizard decides from how much it likes the player.
+        // Replaces the stock response to slugcats: a visible BoomMask or vulture mask scares most
+        // lizards, otherwise the lizard decides from how much it likes the player.
         On.LizardAI.IUseARelationshipTracker_UpdateDynamicRelationship += (orig, self, dRelation) =>
         {
             RelationshipTracker.DynamicRelationship dynamicRelationship = dRelation;
@@ -283,6 +284,10 @@ static class Hooks
                                     {
                                         (dRelation.state as LizardAI.LizardTrackState).vultureMask = Math.Max((dRelation.state as LizardAI.LizardTrackState).vultureMask, 1);
                                     }
+                                    else if (rCreature.grasps[i].grabbed is VultureMask)
+                                    {
+                                        (dRelation.state as LizardAI.LizardTrackState).vultureMask = Math.Max((dRelation.state as LizardAI.LizardTrackState).vultureMask, (rCreature.grasps[i].grabbed as VultureMask).King ? 2 : 1);
+                                    }
                                 }
                             }
                         }
@@ -294,8 +299,8 @@ static class Hooks
                         && self.creature.creatureTemplate.type != CreatureTemplate.Type.RedLizard && self.usedToVultureMask < 700)
                     {
                         ++self.usedToVultureMask;
-                        // vultureMask is only ever set to 1 here, so the 0.8 blue and 0.6
-                        // other-lizard branch is used.
+                        // A king's vulture mask gives 2 (0.4 green, 0.9 other lizards); any other
+                        // mask 1 (0.8 blue, 0.6 other lizards).
                         return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Afraid, (((dRelation.state as LizardAI.LizardTrackState).vultureMask == 2) ? ((self.creature.creatureTemplate.type == CreatureTemplate.Type.GreenLizard) ? 0.4f : 0.9f) : ((self.creature.creatureTemplate.type == CreatureTemplate.Type.BlueLizard) ? 0.8f : 0.6f)) * (Mathf.InverseLerp(700f, 600f, (float)self.usedToVultureMask)));
                     }
                 }

@@ -73,6 +73,7 @@ public class ScavengerBomb : PlayerCarryableItem { public ScavengerBomb(Abstract
 public class VultureMask : PlayerCarryableItem
 {
     public enum MaskType { NORMAL, KING, SCAV }
+    public bool King;
     public VultureMask(AbstractPhysicalObject abstr) : base(abstr) => bodyChunks = new[] { new BodyChunk(this, 0, default, 5f, 0.14f) };
 }
 
@@ -276,7 +277,7 @@ public class Vulture : Creature
     internal void StockDropMask(Vector2 violenceDir)
     {
         ((VultureState)State).mask = false;
-        var mask = new VultureMask(new AbstractPhysicalObject(room.world, AbstractPhysicalObject.AbstractObjectType.VultureMask, null, abstractCreature.pos, room.game.GetNewID()));
+        var mask = new VultureMask(new AbstractPhysicalObject(room.world, AbstractPhysicalObject.AbstractObjectType.VultureMask, null, abstractCreature.pos, room.game.GetNewID())) { King = IsKing };
         mask.abstractPhysicalObject.realizedObject = mask;
         room.abstractRoom.AddEntity(mask.abstractPhysicalObject);
         mask.PlaceInRoom(room);

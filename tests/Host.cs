@@ -60,10 +60,11 @@ sealed class Scene
     public T[] All<T>() => Room.updateList.OfType<T>().ToArray();
 
     /// <summary>What the creature's AI makes of another that it sees.</summary>
-    public static Relationship Relation(Creature who, Creature other, bool seen = true)
+    public static Relationship Relation(Creature who, Creature other, bool seen = true) => Relation(who, other.abstractCreature, seen);
+    public static Relationship Relation(Creature who, AbstractCreature other, bool seen = true)
     {
         var ai = who.abstractCreature.abstractAI.RealAI;
-        var rep = new Tracker.CreatureRepresentation(other.abstractCreature, seen);
+        var rep = new Tracker.CreatureRepresentation(other, seen);
         ai.tracker.creatures.Add(rep);
         RelationshipTracker.TrackedCreatureState state = ai is ScavengerAI ? new ScavengerAI.ScavengerTrackState() : new LizardAI.LizardTrackState();
         return ((IUseARelationshipTracker)ai).UpdateDynamicRelationship(new RelationshipTracker.DynamicRelationship(rep, state));

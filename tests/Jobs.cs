@@ -234,9 +234,14 @@ public class Jobs
         var mask = scene.Mask(3);
         player.Grab(mask, 0);
         var scavenger = scene.Spawn<Scavenger>(Kind.Scavenger);
-        Assert.Equal(new Relationship(Feeling.Ignores, 0.6f), Relation(scavenger, player));
+        Assert.Equal(new Relationship(Feeling.Ignores, 0.9f), Relation(scavenger, player));
+        Assert.Equal(StaticWorld.GetCreatureTemplate(Kind.Scavenger).CreatureRelationship(Kind.Slugcat), Relation(scavenger, scene.Abstract(Kind.Slugcat)));
         Assert.Equal(10, ((ScavengerAI)scavenger.abstractCreature.abstractAI.RealAI).CollectScore(mask, false));
         Assert.Equal(new Relationship(Feeling.Afraid, 0.6f), Relation(scene.Spawn<Lizard>(Kind.GreenLizard), player));
+        var kingMasked = scene.Spawn<Player>(Kind.Slugcat);
+        scene.Spawn<Vulture>(Kind.KingVulture).DropMask(default);
+        kingMasked.Grab(scene.All<VultureMask>().Single(), 0);
+        Assert.Equal(new Relationship(Feeling.Afraid, 0.4f), Relation(scene.Spawn<Lizard>(Kind.GreenLizard), kingMasked));
         var b = scene.Spawn<Bombadier>(CreatureTemplateType.Bombadier);
         b.Grab(scavenger, 0);
         scavenger.grabbedAttackCounter = 10;

@@ -54,8 +54,8 @@ public class Rules
         player.Grab(scene.Mask(3), 0);
         var used = scene.Spawn<Scavenger>(Kind.Scavenger);
         for (int i = 0; i < 899; i++) Relation(used, player);
-        Assert.Equal(0.3f, Relation(used, player).intensity, 4);
-        Assert.Equal(0.6f, Relation(scene.Spawn<Scavenger>(Kind.Scavenger), player).intensity);
+        Assert.Equal(0.45f, Relation(used, player).intensity, 4);
+        Assert.Equal(0.9f, Relation(scene.Spawn<Scavenger>(Kind.Scavenger), player).intensity);
     }
 
     [Fact]
