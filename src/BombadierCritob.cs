@@ -125,9 +125,9 @@ sealed class BombadierCritob : Critob
         self.FearedBy(CreatureTemplate.Type.LizardTemplate, 1);
         self.AttackedBy(CreatureTemplate.Type.RedLizard, 0.2f);
 
-        self.Eats(CreatureTemplate.Type.RedLizard, 0.81f);
         self.Eats(CreatureTemplate.Type.CicadaA, 0.25f);
         self.Eats(CreatureTemplate.Type.LizardTemplate, 0.75f);
+        self.Eats(CreatureTemplate.Type.RedLizard, 0.81f);
         self.Eats(CreatureTemplate.Type.WhiteLizard, 0.5f);
         self.Eats(CreatureTemplate.Type.BlueLizard, 0.5f);
         self.Eats(CreatureTemplate.Type.CyanLizard, 0.5f);

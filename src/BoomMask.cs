@@ -160,8 +160,6 @@ namespace bombardier
             // donned and viewFromSide ease toward this tick's targets at rate 0.11 with step 1/30.
             this.donned = Custom.LerpAndTick(this.donned, num, 0.11f, 0.033333335f);
             this.viewFromSide = Custom.LerpAndTick(this.viewFromSide, num2, 0.11f, 0.033333335f);
-            this.lastRotationA = this.rotationA;
-            this.lastRotationB = this.rotationB;
         }
 
         public override void PickedUp(Creature upPicker)

@@ -26,9 +26,10 @@ namespace bombardier
                 array = new string[5];
             }
             // The colour seed is the first field after the position, as AbstractBoomMask.ToString
-            // saves it, so a loaded mask keeps its colours.
-            int colorSeed = int.Parse(saveData.CustomData.Split(new string[] { "<oA>" }, StringSplitOptions.None)[0], CultureInfo.InvariantCulture);
-            var B = new BoomMask.AbstractBoomMask(world, saveData.Pos, saveData.ID, colorSeed, true);
+            // saves it, so a loaded mask keeps its colours; with MSC the fourth is spriteOverride.
+            string[] fields = saveData.CustomData.Split(new string[] { "<oA>" }, StringSplitOptions.None);
+            int colorSeed = int.Parse(fields[0], CultureInfo.InvariantCulture);
+            var B = new BoomMask.AbstractBoomMask(world, saveData.Pos, saveData.ID, colorSeed, true, fields.Length > 3 ? fields[3] : "");
             return B;
         }
         public override ItemProperties Properties(PhysicalObject forObject)
