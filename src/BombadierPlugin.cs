@@ -75,7 +75,7 @@ sealed class BombadierPlugin : BaseUnityPlugin
 
         Content.Register(new BombadierCritob());
         Content.Register(new SeedBoomFisob());
-        Content.Register(new BoommaskFisob());
+        Content.Register(new BoomMaskFisob());
     }
 
     public void OnDisable()

@@ -10,35 +10,28 @@ namespace bombardier
     /// <summary>
     /// Registers the mask with Fisobs under CreatureTemplateType.BoomMask.
     /// </summary>
-    internal class BoommaskFisob : Fisob
+    internal class BoomMaskFisob : Fisob
     {
-        public BoommaskFisob() : base(CreatureTemplateType.BoomMask)
+        public BoomMaskFisob() : base(CreatureTemplateType.BoomMask)
         {
             SandboxPerformanceCost = new SandboxPerformanceCost(0.35f, 0f);
             RegisterUnlock(SandboxUnlockID.BoomMask);
         }
         public override AbstractPhysicalObject Parse(World world, EntitySaveData saveData, SandboxUnlock unlock)
         {
-            
-            string[] array = saveData.CustomData.Split(new char[] { ';' });
-            if (array.Length < 5)
-            {
-                array = new string[5];
-            }
             // The colour seed is the first field after the position, as AbstractBoomMask.ToString
             // saves it, so a loaded mask keeps its colours; with MSC the fourth is spriteOverride.
             string[] fields = saveData.CustomData.Split(new string[] { "<oA>" }, StringSplitOptions.None);
             int colorSeed = int.Parse(fields[0], CultureInfo.InvariantCulture);
-            var B = new BoomMask.AbstractBoomMask(world, saveData.Pos, saveData.ID, colorSeed, true, fields.Length > 3 ? fields[3] : "");
-            return B;
+            return new BoomMask.AbstractBoomMask(world, saveData.Pos, saveData.ID, colorSeed, true, fields.Length > 3 ? fields[3] : "");
         }
         public override ItemProperties Properties(PhysicalObject forObject)
         {
-            return new BoommaskProperties(forObject);
+            return new BoomMaskProperties(forObject);
         }
-        public class BoommaskProperties : ItemProperties
+        public class BoomMaskProperties : ItemProperties
         {
-            public BoommaskProperties(PhysicalObject forObject)
+            public BoomMaskProperties(PhysicalObject forObject)
             {
             }
             public override void Throwable(Player player, ref bool throwable)

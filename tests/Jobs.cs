@@ -12,7 +12,7 @@ public class Jobs
         _ = Host.Plugin;
         Assert.IsType<BombadierCritob>(Content.Get<Critob>(CreatureTemplateType.Bombadier));
         Assert.IsType<SeedBoomFisob>(Content.Get<Fisob>(CreatureTemplateType.SeedBoom));
-        Assert.IsType<BoommaskFisob>(Content.Get<Fisob>(CreatureTemplateType.BoomMask));
+        Assert.IsType<BoomMaskFisob>(Content.Get<Fisob>(CreatureTemplateType.BoomMask));
         foreach (var unlock in new[] { SandboxUnlockID.Bombadier, SandboxUnlockID.SeedBoom, SandboxUnlockID.BoomMask })
             Assert.Single(MultiplayerUnlocks.CreatureUnlockList, unlock);
         Assert.Equal("BVBody", Futile.atlasManager.GetElementWithName("BVBody").name);
