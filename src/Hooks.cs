@@ -76,27 +76,25 @@ static class Hooks
 
                 // The vulture's ID seed and king flag go to the mask, so it matches the vulture
                 // that wore it.
-                BoomMask.AbstractBoomMask abstractPhysicalObject = new BoomMask.AbstractBoomMask(self.room.world, self.abstractCreature.pos, self.room.game.GetNewID(), self.abstractCreature.ID.RandomSeed, self.IsKing);
-                AbstractPhysicalObject abstract_boom_mask = abstractPhysicalObject;
-                abstract_boom_mask = abstractPhysicalObject;
+                var abstractMask = new BoomMask.AbstractBoomMask(self.room.world, self.abstractCreature.pos, self.room.game.GetNewID(), self.abstractCreature.ID.RandomSeed, self.IsKing);
 
                 // The entity is added and positioned before it is realized, so the realized object
                 // exists for the chunk setup that follows.
-                self.room.abstractRoom.AddEntity(abstract_boom_mask);
-                abstract_boom_mask.pos = self.abstractCreature.pos;
-                abstract_boom_mask.RealizeInRoom();
+                self.room.abstractRoom.AddEntity(abstractMask);
+                abstractMask.pos = self.abstractCreature.pos;
+                abstractMask.RealizeInRoom();
                 // Chunk 4 is the head, so the mask leaves from where it was worn, carrying the
                 // head velocity plus the hit direction.
-                abstract_boom_mask.realizedObject.firstChunk.HardSetPosition(self.bodyChunks[4].pos);
-                abstract_boom_mask.realizedObject.firstChunk.vel = self.bodyChunks[4].vel + violenceDir;
-                ((BoomMask)abstract_boom_mask.realizedObject).fallOffVultureMode = 1f;
+                abstractMask.realizedObject.firstChunk.HardSetPosition(self.bodyChunks[4].pos);
+                abstractMask.realizedObject.firstChunk.vel = self.bodyChunks[4].vel + violenceDir;
+                ((BoomMask)abstractMask.realizedObject).fallOffVultureMode = 1f;
                 // The Bombadier comes to fully know and dislike whoever dealt the hit that knocked
                 // the mask off.
                 if(self.killTag != null) {
-                    SocialMemory.Relationship orInitiateRelationship = self.State.socialMemory.GetOrInitiateRelationship((self.killTag).ID);
-                    orInitiateRelationship.like = -1f;
-                    orInitiateRelationship.tempLike = -1f;
-                    orInitiateRelationship.know = 1f;
+                    SocialMemory.Relationship relationship = self.State.socialMemory.GetOrInitiateRelationship(self.killTag.ID);
+                    relationship.like = -1f;
+                    relationship.tempLike = -1f;
+                    relationship.know = 1f;
                 }
             }
         };
@@ -136,7 +134,7 @@ static class Hooks
         // of 0.5 to 1.5.
         On.OverseerAbstractAI.HowInterestingIsCreature += (orig, self, testCrit) => {
 
-            float num = orig(self, testCrit); ;
+            float interest = orig(self, testCrit);
             if(testCrit?.creatureTemplate.type == CreatureTemplateType.Bombadier) {
                 if (ModManager.MSC && self.safariOwner) {
                     if (testCrit != self.targetCreature) {
@@ -146,14 +144,14 @@ static class Hooks
                         return 1f;
                     }
                 }
-                num = 0.25f;
+                interest = 0.25f;
                 if (testCrit.state.dead) {
-                    num /= 10f;
+                    interest /= 10f;
                 }
-                num *= testCrit.Room.AttractionValueForCreature(self.parent.creatureTemplate.type);
-                num *= Mathf.Lerp(0.5f, 1.5f, self.world.game.SeededRandom(self.parent.ID.RandomSeed + testCrit.ID.RandomSeed));
+                interest *= testCrit.Room.AttractionValueForCreature(self.parent.creatureTemplate.type);
+                interest *= Mathf.Lerp(0.5f, 1.5f, self.world.game.SeededRandom(self.parent.ID.RandomSeed + testCrit.ID.RandomSeed));
             }
-            return num;
+            return interest;
         };
 
         // IsVulture is a property getter, so it is hooked by reflection; Bombadiers then pass
@@ -219,12 +217,11 @@ static class Hooks
         // a BoomMask marks a mask at 2, and every item counts through CollectScore.
         On.ScavengerAI.IUseARelationshipTracker_UpdateDynamicRelationship += (orig, self, dRelation) =>
         {
-            RelationshipTracker.DynamicRelationship dynamicRelationship = dRelation;
-            Creature rCreature = dynamicRelationship.trackerRep.representedCreature.realizedCreature;
+            Creature rCreature = dRelation.trackerRep.representedCreature.realizedCreature;
             ref int usedToVultureMask = ref usedToVultureMasks.GetValue(self, _ => new StrongBox<int>(0)).Value;
             int vultureMask = 0;
 
-            if (dynamicRelationship.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat && rCreature != null) 
+            if (dRelation.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat && rCreature != null) 
             {
                 (dRelation.state as ScavengerAI.ScavengerTrackState).armed = false;
                 (dRelation.state as ScavengerAI.ScavengerTrackState).mostValuableItem = 0;
@@ -251,22 +248,21 @@ static class Hooks
                 {
                     ++usedToVultureMask;
                     return new CreatureTemplate.Relationship(
-                                CreatureTemplate.Relationship.Type.Ignores, (!(vultureMask == 2) ? 0.6f : 0.9f) *
-                                Mathf.InverseLerp(1200f, 600f, (float)usedToVultureMask)
+                                CreatureTemplate.Relationship.Type.Ignores, (vultureMask == 2 ? 0.9f : 0.6f) *
+                                Mathf.InverseLerp(1200f, 600f, usedToVultureMask)
                             );
                 }
-                return orig(self, dynamicRelationship);
+                return orig(self, dRelation);
             }
-            return orig(self, dynamicRelationship);
+            return orig(self, dRelation);
         };
 
         // Replaces the stock response to slugcats: a visible BoomMask or vulture mask scares most
         // lizards, otherwise the lizard decides from how much it likes the player.
         On.LizardAI.IUseARelationshipTracker_UpdateDynamicRelationship += (orig, self, dRelation) =>
         {
-            RelationshipTracker.DynamicRelationship dynamicRelationship = dRelation;
-            Creature rCreature = dynamicRelationship.trackerRep.representedCreature.realizedCreature;
-            if (dynamicRelationship.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat)
+            Creature rCreature = dRelation.trackerRep.representedCreature.realizedCreature;
+            if (dRelation.trackerRep.representedCreature.creatureTemplate.type == CreatureTemplate.Type.Slugcat)
             {
                 if (dRelation.state != null)
                 {
@@ -301,11 +297,11 @@ static class Hooks
                         ++self.usedToVultureMask;
                         // A king's vulture mask gives 2 (0.4 green, 0.9 other lizards); any other
                         // mask 1 (0.8 blue, 0.6 other lizards).
-                        return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Afraid, (((dRelation.state as LizardAI.LizardTrackState).vultureMask == 2) ? ((self.creature.creatureTemplate.type == CreatureTemplate.Type.GreenLizard) ? 0.4f : 0.9f) : ((self.creature.creatureTemplate.type == CreatureTemplate.Type.BlueLizard) ? 0.8f : 0.6f)) * (Mathf.InverseLerp(700f, 600f, (float)self.usedToVultureMask)));
+                        return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Afraid, (((dRelation.state as LizardAI.LizardTrackState).vultureMask == 2) ? ((self.creature.creatureTemplate.type == CreatureTemplate.Type.GreenLizard) ? 0.4f : 0.9f) : ((self.creature.creatureTemplate.type == CreatureTemplate.Type.BlueLizard) ? 0.8f : 0.6f)) * (Mathf.InverseLerp(700f, 600f, self.usedToVultureMask)));
                     }
                 }
 
-                float num = self.LikeOfPlayer(dynamicRelationship.trackerRep);
+                float like = self.LikeOfPlayer(dRelation.trackerRep);
                 // With friendly lizards in co-op, the best liking toward any surviving player
                 // counts.
                 if (ModManager.CoopAvailable && RWCustom.Custom.rainWorld.options.friendlyLizards)
@@ -313,15 +309,15 @@ static class Hooks
                     foreach (AbstractCreature abstractCreature in self.lizard.abstractCreature.world.game.NonPermaDeadPlayers)
                     {
                         Tracker.CreatureRepresentation creatureRepresentation = self.tracker.RepresentationForCreature(abstractCreature, false);
-                        num = Mathf.Max(self.LikeOfPlayer(creatureRepresentation), num);
+                        like = Mathf.Max(self.LikeOfPlayer(creatureRepresentation), like);
                     }
                 }
                 CreatureTemplate.Relationship result;
-                if (num < 0.5f)
+                if (like < 0.5f)
                 {
                     // Liking below 0.5 turns into Eats, rising to full intensity at -1 along the
                     // lizard's aggression curve.
-                    result = new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Eats, Mathf.Pow(Mathf.InverseLerp(0.5f, -1f, num), self.lizard.lizardParams.aggressionCurveExponent));
+                    result = new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Eats, Mathf.Pow(Mathf.InverseLerp(0.5f, -1f, like), self.lizard.lizardParams.aggressionCurveExponent));
                 }
                 else
                 {
@@ -329,7 +325,7 @@ static class Hooks
                 }
                 return result;
             }
-            return orig(self, dynamicRelationship);
+            return orig(self, dRelation);
         };
 
 
@@ -341,8 +337,7 @@ static class Hooks
     public static CreatureTemplate.Relationship VultureAITweaks(On.VultureAI.orig_IUseARelationshipTracker_UpdateDynamicRelationship orig, 
                             VultureAI vulAI, RelationshipTracker.DynamicRelationship dynamRelat)
     {
-        VultureAI vulAiState = vulAI;
-        CreatureTemplate.Type tempType = vulAiState.vulture.Template.type;
+        CreatureTemplate.Type tempType = vulAI.vulture.Template.type;
 
         Creature checkCreature = dynamRelat.trackerRep.representedCreature.realizedCreature;
 
@@ -354,7 +349,7 @@ static class Hooks
             {
                 if (checkCreature.dead)
                 {
-                    return (new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Eats, 0.7f));
+                    return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Eats, 0.7f);
                 }
             }
             
