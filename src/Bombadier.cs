@@ -65,7 +65,6 @@ sealed class Bombadier : Vulture
     public override void Violence(BodyChunk source, Vector2? directionAndMomentum, BodyChunk hitChunk, Appendage.Pos onAppendagePos, DamageType type, float damage, float stunBonus)
     {
         var stunfloor = 13;
-        var vector = Vector2.Lerp(mainBodyChunk.pos, mainBodyChunk.lastPos, 0.35f);
 
         if (type == DamageType.Explosion)
         {
@@ -91,10 +90,6 @@ sealed class Bombadier : Vulture
         {
             // The jet sound the base vulture starts is muted every frame after the base update.
             jetSound.volume = 0f;
-        }
-
-        if (!dead)
-        {
         }
     }
 

@@ -16,7 +16,7 @@ sealed class BombadierGraphics : VultureGraphics
     public bool Depth;
 
     public BoomMask.MaskTypes maskTypes;
-    public BoomMaskGraphics maskGfxx;
+    public BoomMaskGraphics maskGraphics;
     public BombadierGraphics(Bombadier ow) : base(ow)
     {
         bombadier = ow;
@@ -31,7 +31,6 @@ sealed class BombadierGraphics : VultureGraphics
                 wings[i, f] = oldWings[i, f * 2];
             }
 
-        var rm = ow.room;
         // Global random state is saved so the seeded colour draw does not disturb the game's other
         // random use.
         var rs = Random.state;
@@ -144,10 +143,9 @@ sealed class BombadierGraphics : VultureGraphics
         backshield2.color = backshield.color = Color.white;
 
 
-        var vult = vulture;
         // Back shields fade 0.1 per frame: out over ten frames after death, back in over ten
         // frames while alive.
-        if (vult != null && vult.dead)
+        if (vulture != null && vulture.dead)
         {
             backshield.alpha = Mathf.Max(backshield.alpha - 0.1f, 0f);
             backshield2.alpha = Mathf.Max(backshield2.alpha - 0.1f, 0f);

@@ -352,7 +352,7 @@ namespace bombardier
 
         public VultureMask.MaskType maskType;
 
-        public BoomMaskGraphics maskGfxx = null;
+        public BoomMaskGraphics maskGraphics = null;
 
         public int firstSprite;
 

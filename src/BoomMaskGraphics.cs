@@ -1,7 +1,7 @@
 namespace bombardier;
 
 /// <summary>
-/// The type of the maskGfxx fields of BoomMask and BombadierGraphics; nothing reads them yet.
+/// The type of the maskGraphics fields of BoomMask and BombadierGraphics; nothing reads them yet.
 /// </summary>
 sealed class BoomMaskGraphics
 {
