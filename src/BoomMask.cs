@@ -29,12 +29,11 @@ namespace bombardier
         {
             get
             {
-                int armor = BaseTotalSprites;
-                return armor;
+                return BaseTotalSprites;
             }
         }
 
-        public BoomMask.AbstractBoomMask AbstrMsk { get; }
+        public BoomMask.AbstractBoomMask AbstractMask { get; }
 
         /// <summary>
         /// One body chunk of radius 5 and mass 0.14. Colours come from the abstract object's seed,
@@ -42,7 +41,7 @@ namespace bombardier
         /// </summary>
         public BoomMask(BoomMask.AbstractBoomMask abstr, World world) : base(abstr)
         {
-            AbstrMsk = abstr;
+            AbstractMask = abstr;
             base.bodyChunks = new BodyChunk[1];
             base.bodyChunks[0] = new BodyChunk(this, 0, new Vector2(0f, 0f), 5f, 0.14f);
             this.bodyChunkConnections = new PhysicalObject.BodyChunkConnection[0];
@@ -53,7 +52,7 @@ namespace bombardier
             this.collisionLayer = 2;
             base.waterFriction = 0.98f;
             base.buoyancy = 0.6f;
-            this.GenerateColor(AbstrMsk.colorSeed);
+            this.GenerateColor(AbstractMask.colorSeed);
         }
 
         public override void PlaceInRoom(Room placeRoom)
@@ -88,8 +87,8 @@ namespace bombardier
             this.lastRotationB = this.rotationB;
             this.lastDonned = this.donned;
             this.lastViewFromSide = this.viewFromSide;
-            float num = 0f;
-            float num2 = 0f;
+            float donnedTarget = 0f;
+            float viewFromSideTarget = 0f;
             // rotVel.x spins rotationA and rotVel.y spins rotationB, in degrees per tick.
             this.rotationA = Custom.DegToVec(Custom.VecToDeg(this.rotationA) + this.rotVel.x);
             this.rotationB = Custom.DegToVec(Custom.VecToDeg(this.rotationB) + this.rotVel.y);
@@ -117,12 +116,12 @@ namespace bombardier
                     {
                         // Target donned is 1 when the hand is within 10 of the main chunk and 0
                         // beyond 15; 12.5 gives 0.5.
-                        num = Mathf.InverseLerp(15f, 10f, Vector2.Distance(((this.grabbedBy[0].grabber.graphicsModule as PlayerGraphics).hands[this.grabbedBy[0].graspUsed].pos), this.grabbedBy[0].grabber.mainBodyChunk.pos));
+                        donnedTarget = Mathf.InverseLerp(15f, 10f, Vector2.Distance(((this.grabbedBy[0].grabber.graphicsModule as PlayerGraphics).hands[this.grabbedBy[0].graspUsed].pos), this.grabbedBy[0].grabber.mainBodyChunk.pos));
                         // Side view follows horizontal input only while the lower body actually
                         // moves more than 2 per tick.
                         if ((this.grabbedBy[0].grabber as Player).input[0].x != 0 && Mathf.Abs(this.grabbedBy[0].grabber.bodyChunks[1].lastPos.x - this.grabbedBy[0].grabber.bodyChunks[1].pos.x) > 2f)
                         {
-                            num2 = (float)(this.grabbedBy[0].grabber as Player).input[0].x;
+                            viewFromSideTarget = (this.grabbedBy[0].grabber as Player).input[0].x;
                         }
                     }
                 }
@@ -134,20 +133,20 @@ namespace bombardier
                 // On the floor, both rotations are pulled toward the chosen resting pose by a
                 // random fraction each tick, and spin is damped at random, so it settles with some
                 // jitter.
-                Vector2 b;
-                Vector2 b2;
+                Vector2 restRotationA;
+                Vector2 restRotationB;
                 if (this.onGroundPos == 0)
                 {
-                    b = new Vector2(0f, 1f);
-                    b2 = new Vector2(0f, -1f);
+                    restRotationA = new Vector2(0f, 1f);
+                    restRotationB = new Vector2(0f, -1f);
                 }
                 else
                 {
-                    b = Custom.DegToVec(15f * (float)this.onGroundPos);
-                    b2 = Custom.DegToVec(120f * (float)this.onGroundPos);
+                    restRotationA = Custom.DegToVec(15f * this.onGroundPos);
+                    restRotationB = Custom.DegToVec(120f * this.onGroundPos);
                 }
-                this.rotationA = Vector2.Lerp(this.rotationA, b, UnityEngine.Random.value);
-                this.rotationB = Vector2.Lerp(this.rotationB, b2, UnityEngine.Random.value);
+                this.rotationA = Vector2.Lerp(this.rotationA, restRotationA, UnityEngine.Random.value);
+                this.rotationB = Vector2.Lerp(this.rotationB, restRotationB, UnityEngine.Random.value);
                 this.rotVel *= UnityEngine.Random.value;
             }
             else if (Vector2.Distance(base.firstChunk.lastPos, base.firstChunk.pos) > 5f && this.rotVel.magnitude < 7f)
@@ -158,8 +157,8 @@ namespace bombardier
                 this.onGroundPos = UnityEngine.Random.Range(0, 3) - 1;
             }
             // donned and viewFromSide ease toward this tick's targets at rate 0.11 with step 1/30.
-            this.donned = Custom.LerpAndTick(this.donned, num, 0.11f, 0.033333335f);
-            this.viewFromSide = Custom.LerpAndTick(this.viewFromSide, num2, 0.11f, 0.033333335f);
+            this.donned = Custom.LerpAndTick(this.donned, donnedTarget, 0.11f, 0.033333335f);
+            this.viewFromSide = Custom.LerpAndTick(this.viewFromSide, viewFromSideTarget, 0.11f, 0.033333335f);
         }
 
         public override void PickedUp(Creature upPicker)
@@ -216,7 +215,7 @@ namespace bombardier
                         vector3 = Vector3.Slerp(vector3, new Vector2(0f, -1f), num);
                         // As eatCounter falls from 35 to 15, the mask slides up to 7 units along
                         // the head direction.
-                        vector5 += vector4 * Mathf.InverseLerp(35f, 15f, (float)(player.owner as Player).eatCounter) * 7f;
+                        vector5 += vector4 * Mathf.InverseLerp(35f, 15f, (player.owner as Player).eatCounter) * 7f;
                     }
                     else
                     {

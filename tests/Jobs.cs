@@ -182,7 +182,7 @@ public class Jobs
             b.Violence(player.mainBodyChunk, new Vector2(4f, 0f), head, null, Creature.DamageType.Blunt, 0.05f, 0f);
         var mask = Assert.Single(scene.All<BoomMask>());
         Assert.Equal((head.pos, new Vector2(5f, 2f)), (mask.firstChunk.pos, mask.firstChunk.vel));
-        Assert.Equal(b.abstractCreature.ID.RandomSeed, mask.AbstrMsk.colorSeed);
+        Assert.Equal(b.abstractCreature.ID.RandomSeed, mask.AbstractMask.colorSeed);
         var memory = b.State.socialMemory.GetOrInitiateRelationship(player.abstractCreature.ID);
         Assert.Equal((-1f, 1f), (memory.like, memory.know));
         var plain = scene.Spawn<Vulture>(Kind.Vulture, 50);
@@ -212,7 +212,7 @@ public class Jobs
         mask.DrawSprites(leaser, new RoomCamera(scene.Room), 1f, Vector2.zero);
         Assert.Equal(3, leaser.sprites.Count(s => s.element.name.StartsWith("BombadierMask")));
         Assert.Equal(scene.Mask(77).ColorA, mask.ColorA);
-        var loaded = SaveState.AbstractPhysicalObjectFromString(scene.Game.world, mask.AbstrMsk.ToString());
+        var loaded = SaveState.AbstractPhysicalObjectFromString(scene.Game.world, mask.AbstractMask.ToString());
         Assert.Equal(77, Assert.IsType<BoomMask.AbstractBoomMask>(loaded).colorSeed);
         var properties = Content.Get<Fisob>(CreatureTemplateType.BoomMask).Properties(mask);
         bool throwable = true;

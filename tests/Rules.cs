@@ -151,7 +151,7 @@ public class Rules
         var mask = scene.Mask(4321);
         ModManager.MSC = true;
         string saved;
-        try { saved = mask.AbstrMsk.ToString(); }
+        try { saved = mask.AbstractMask.ToString(); }
         finally { ModManager.MSC = false; }
         Assert.Equal(4321, Assert.IsType<BoomMask.AbstractBoomMask>(SaveState.AbstractPhysicalObjectFromString(scene.Game.world, saved)).colorSeed);
     }
